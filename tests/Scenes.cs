@@ -1,0 +1,83 @@
+using System;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Builds the few objects that a test's scene holds and steps its frames, as the tests' base.
+/// </summary>
+public abstract class Scenes
+{
+    protected const float Frame = 1f / 60f;
+
+    protected Scenes() => Engine.Reset();
+
+    /// <summary>
+    /// Adds a scene, loads it and runs the frame in which its scripts start.
+    /// </summary>
+    protected static void Load(string name, Action build = null)
+    {
+        Engine.AddScene(name, build);
+        SceneManager.LoadScene(name);
+        Engine.Step(Frame);
+        Engine.Step(Frame);
+    }
+
+    protected static void Run(float seconds)
+    {
+        for (int n = (int)Math.Round(seconds / Frame); n > 0; n--)
+        {
+            Engine.Step(Frame);
+        }
+    }
+
+    protected static void Press(KeyCode key)
+    {
+        Engine.Press(key);
+        Engine.Step(Frame);
+    }
+
+    protected static TextMeshProUGUI Text() => new GameObject("Text").AddComponent<TextMeshProUGUI>();
+
+    /// <summary>
+    /// A note as the game's prefab is: tagged Key, with a SpriteRenderer, a Collider2D and a Movement.
+    /// </summary>
+    protected static GameObject Note(float x, float y, float speed = 0f)
+    {
+        var note = new GameObject("Note") { tag = "Key" };
+        note.transform.position = new Vector3(x, y, 0f);
+        note.AddComponent<SpriteRenderer>();
+        note.AddComponent<Collider2D>();
+        note.AddComponent<Movement>().speed = speed;
+        return note;
+    }
+
+    protected static GameManager Game()
+    {
+        var game = new GameObject("GameManager").AddComponent<GameManager>();
+        game.scoreText = Text();
+        game.streakText = Text();
+        game.missedText = Text();
+        game.totalHitText = Text();
+        game.totalMissText = Text();
+        game.PenguinAnimator = new GameObject("Penguin").AddComponent<Animator>();
+        return game;
+    }
+
+    /// <summary>
+    /// Sets a serialized private field, as Unity's inspector does.
+    /// </summary>
+    protected static void Inspect(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    /// <summary>
+    /// The nearest note straight above the point, or null.
+    /// </summary>
+    protected static Transform Above(float x, float y) => Physics2D.Raycast(new Vector2(x, y), Vector2.up).transform;
+}
