@@ -69,6 +69,19 @@ public abstract class Scenes
     }
 
     /// <summary>
+    /// The results screen: Score, streak, miss and ranking, each with its text.
+    /// </summary>
+    protected static TextMeshProUGUI[] Results()
+    {
+        var texts = new[] { Text(), Text(), Text(), Text() };
+        texts[0].gameObject.AddComponent<Score>().scoreText = texts[0];
+        texts[1].gameObject.AddComponent<streak>().streakText = texts[1];
+        texts[2].gameObject.AddComponent<miss>().missedText = texts[2];
+        texts[3].gameObject.AddComponent<ranking>().rankText = texts[3];
+        return texts;
+    }
+
+    /// <summary>
     /// Sets a serialized private field, as Unity's inspector does.
     /// </summary>
     protected static void Inspect(object target, string field, object value)
