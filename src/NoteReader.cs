@@ -72,11 +72,10 @@ public class NoteReader : MonoBehaviour
                 gameManagerScript.PenguinAnimator.SetBool("streak", true);
               
 
-                // Saves the previous streak as best before currentStreak is overwritten, so the
-                // best lags one hit behind.
-                if (PlayerPrefs.GetInt("currentStreak", 0) > PlayerPrefs.GetInt("streak", 0))
+                // Raises the best streak to the streak that this hit has just made.
+                if (gameManagerScript.streak > PlayerPrefs.GetInt("streak", 0))
                 {
-                    PlayerPrefs.SetInt("streak", PlayerPrefs.GetInt("currentStreak", 0));
+                    PlayerPrefs.SetInt("streak", gameManagerScript.streak);
                 }
                 PlayerPrefs.SetInt("score", gameManagerScript.score);
                 PlayerPrefs.SetInt("currentStreak", gameManagerScript.streak);

@@ -29,9 +29,11 @@ public class noteDelete : MonoBehaviour
             gameManagerScript.score -= 100;
             gameManagerScript.missed++;
             gameManagerScript.totalMiss++;
-            // Stored right away so the results screen reads the latest score even if the scene
-            // changes next frame.
+            // Stored right away so the results screen reads the latest score and misses even if
+            // the scene changes next frame.
             PlayerPrefs.SetInt("score", gameManagerScript.score);
+            PlayerPrefs.SetInt("missed", gameManagerScript.missed);
+            PlayerPrefs.SetInt("totalMiss", gameManagerScript.totalMiss);
             streakText.text = gameManagerScript.streak.ToString();
         }
 

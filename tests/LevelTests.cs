@@ -1,4 +1,5 @@
 using System.Linq;
+using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -160,6 +161,48 @@ public class LevelTests : Scenes
         Assert.True(note == null);
         Assert.Equal((400, 0, 1, 1), (game.score, game.streak, game.missed, game.totalMiss));
         Assert.Equal(400, PlayerPrefs.GetInt("score"));
+    }
+
+    [Fact]
+    public void TheResultsShowTheRunsBestStreakAndItsPassedNotes()
+    {
+        TextMeshProUGUI[] texts = null;
+        Engine.AddScene("Results", () => texts = Results());
+        Load("Level", () =>
+        {
+            Game();
+            new GameObject("Reader").AddComponent<NoteReader>().key = KeyCode.D;
+            var checkpoint = new GameObject("Checkpoint");
+            checkpoint.transform.position = new Vector3(0f, -3f, 0f);
+            checkpoint.AddComponent<Collider2D>().size = new Vector2(20f, 1f);
+            checkpoint.AddComponent<noteDelete>().streakText = Text();
+        });
+        Hit(5);
+        SceneManager.LoadScene("Results");
+        Run(2 * Frame);
+        Assert.Equal("5", texts[1].text);
+
+        SceneManager.LoadScene("Level");
+        Run(2 * Frame);
+        Hit(1);
+        for (int i = 0; i < 10; i++)
+        {
+            Note(2f * i - 9f, -3f);
+        }
+        Run(0.2f);
+        SceneManager.LoadScene("Results");
+        Run(2 * Frame);
+        Assert.Equal(new[] { "1", "10", "F" }, texts.Skip(1).Select(t => t.text));
+    }
+
+    static void Hit(int notes)
+    {
+        for (int i = 0; i < notes; i++)
+        {
+            Note(0f, 0.5f);
+            Press(KeyCode.D);
+            Run(0.2f);
+        }
     }
 
     [Fact]
