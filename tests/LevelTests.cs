@@ -178,20 +178,17 @@ public class LevelTests : Scenes
             checkpoint.AddComponent<noteDelete>().streakText = Text();
         });
         Hit(5);
-        SceneManager.LoadScene("Results");
-        Run(2 * Frame);
+        Open("Results");
         Assert.Equal("5", texts[1].text);
 
-        SceneManager.LoadScene("Level");
-        Run(2 * Frame);
+        Open("Level");
         Hit(1);
         for (int i = 0; i < 10; i++)
         {
             Note(2f * i - 9f, -3f);
         }
         Run(0.2f);
-        SceneManager.LoadScene("Results");
-        Run(2 * Frame);
+        Open("Results");
         Assert.Equal(new[] { "1", "10", "F" }, texts.Skip(1).Select(t => t.text));
     }
 

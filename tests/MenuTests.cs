@@ -75,8 +75,7 @@ public class MenuTests : Scenes
         Assert.Equal("Credits", Active);
         Assert.False(PlayerPrefs.HasKey("difficulty"));
 
-        SceneManager.LoadScene("Menu");
-        Run(2 * Frame);
+        Open("Menu");
         Time.timeScale = 0f;
         numbered.onClick.Invoke();
         Engine.Step(Frame);
@@ -121,16 +120,13 @@ public class MenuTests : Scenes
         var players = new List<MusicPlayer>();
         Engine.AddScene("GameScene1");
         Load("Menu", () => players.Add(MenuMusic(new AudioMixer())));
-        SceneManager.LoadScene("Menu");
-        Run(2 * Frame);
+        Open("Menu");
         Assert.Equal(new[] { false, true }, players.Select(p => p == null));
         Assert.True(players[0].GetComponent<AudioSource>().isPlaying);
 
-        SceneManager.LoadScene("GameScene1");
-        Run(2 * Frame);
+        Open("GameScene1");
         Assert.True(players[0] == null);
-        SceneManager.LoadScene("Menu");
-        Run(2 * Frame);
+        Open("Menu");
         Assert.False(players[2] == null);
         MusicPlayer.StopMusic();
         Assert.False(players[2].GetComponent<AudioSource>().isPlaying);

@@ -17,14 +17,21 @@ public abstract class Scenes
     protected Scenes() => Engine.Reset();
 
     /// <summary>
-    /// Adds a scene, loads it and runs the frame in which its scripts start.
+    /// Adds a scene to the build list and opens it.
     /// </summary>
     protected static void Load(string name, Action build = null)
     {
         Engine.AddScene(name, build);
+        Open(name);
+    }
+
+    /// <summary>
+    /// Loads a scene of the build list and runs the frame in which its scripts start.
+    /// </summary>
+    protected static void Open(string name)
+    {
         SceneManager.LoadScene(name);
-        Engine.Step(Frame);
-        Engine.Step(Frame);
+        Run(2 * Frame);
     }
 
     protected static void Run(float seconds)

@@ -124,8 +124,7 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
-            objects.ForEach(o => o.destroyed = true);
-            objects.Clear();
+            objects.ToList().ForEach(Remove);
             scenes.Clear();
             invocations.Clear();
             doomed.Clear();
