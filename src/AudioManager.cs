@@ -9,9 +9,10 @@ public class AudioManager : MonoBehaviour
     public AudioSource aSource;
     private string sceneName;
     public bool playableSong;
+    private bool started;
     private void Start()
     {
-        aSource.volume = PlayerPrefs.GetFloat("MusicVolume");
+        aSource.volume = Mathf.Pow(10f, PlayerPrefs.GetFloat("MusicVolume") / 20f);
         aSource.Pause();
         if (playableSong == true)
         {
@@ -28,13 +29,15 @@ public class AudioManager : MonoBehaviour
     void StartMusic()
     {
         aSource.Play();
+        started = true;
     }
 
     private void Update()
     {
-        aSource.volume = PlayerPrefs.GetFloat("MusicVolume");
-        // Checked every frame, so the scene load repeats each frame until it takes effect.
-        if(aSource.time >= aSource.clip.length)
+        aSource.volume = Mathf.Pow(10f, PlayerPrefs.GetFloat("MusicVolume") / 20f);
+        // Checked every frame, so the scene load repeats each frame until it takes effect. A clip
+        // that ends goes back to time 0, so a started song that stops while not paused has ended.
+        if(aSource.time >= aSource.clip.length || started && !aSource.isPlaying && Time.timeScale > 0f)
         {
             print("done");
             SceneManager.LoadScene(10);

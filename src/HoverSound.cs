@@ -15,7 +15,7 @@ public class HoverSound : MonoBehaviour
         // contains.
         audioSource = GameObject.FindAnyObjectByType<AudioSource>();
         audioSource.Pause();
-        audioSource.volume = PlayerPrefs.GetFloat("MusicVolume");
+        audioSource.volume = Mathf.Pow(10f, PlayerPrefs.GetFloat("MusicVolume") / 20f);
         GetComponent<UnityEngine.UI.Button>().onClick.AddListener(PreviewSong);
     }
 

@@ -47,6 +47,7 @@ public class LevelSelect : MonoBehaviour
         else
         {
             SceneManager.LoadScene(sceneName);
+            Time.timeScale = 1f;
         }
         
     }

@@ -38,8 +38,8 @@ public class MusicPlayer : MonoBehaviour
         {
             if (SceneManager.GetActiveScene().name == "GameScene" + i.ToString())
             {
-                // The handler stays subscribed after destroy, so later loads still call it on the
-                // destroyed object.
+                // Unsubscribes first, so later loads don't call it on the destroyed object.
+                SceneManager.sceneLoaded -= OnSceneLoaded;
                 Destroy(gameObject);
             }
         }
@@ -60,9 +60,9 @@ public class MusicPlayer : MonoBehaviour
 
     private void Update()
     {
-        // Reads MusicVolume as the source volume; the same key is also written to the mixer in
-        // Start.
-        instance.audioSource.volume = PlayerPrefs.GetFloat("MusicVolume",0f);
+        // MusicVolume is the mixer's decibels, written to the mixer in Start too; 0 dB, also when
+        // nothing is saved, is the source's full volume.
+        instance.audioSource.volume = Mathf.Pow(10f, PlayerPrefs.GetFloat("MusicVolume",0f) / 20f);
     }
 
     public static void PlayMusic()

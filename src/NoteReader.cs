@@ -42,7 +42,8 @@ public class NoteReader : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(key))
+        // While a judged note waits to be removed, a press is ignored, so it isn't judged twice.
+        if (Input.GetKeyDown(key) && !IsInvoking("Destroynote"))
         {
 
 
@@ -85,8 +86,6 @@ public class NoteReader : MonoBehaviour
 
                 // Stopping the note keeps it in place while it shows green for 0.1 seconds.
                 currentNote.speed = 0f;
-                // currentNote is shared, so another press within 0.1 seconds changes which note
-                // Destroynote removes.
                 Invoke("Destroynote", 0.1f);
 
 

@@ -121,6 +121,8 @@ public class LevelTests : Scenes
         Assert.Equal(Color.green, hit.GetComponent<SpriteRenderer>().color);
         Assert.Equal(0f, hit.GetComponent<Movement>().speed);
         Assert.True(game.PenguinAnimator.GetBool("streak"));
+        Press(KeyCode.D);
+        Assert.Equal((1140, 1, 1), (game.score, game.streak, game.totalHit));
         Run(0.05f);
         Assert.False(hit == null);
         Run(0.1f);
@@ -205,7 +207,7 @@ public class LevelTests : Scenes
     [Fact]
     public void TheLevelSongPlaysAndLeavesForSceneTenAtItsEnd()
     {
-        PlayerPrefs.SetFloat("MusicVolume", 0.5f);
+        PlayerPrefs.SetFloat("MusicVolume", -20f);
         AudioSource now = null, later = null;
         for (int i = 0; i < 10; i++)
         {
@@ -218,7 +220,7 @@ public class LevelTests : Scenes
             later = Song(true, 30f);
         });
         Assert.True(now.isPlaying);
-        Assert.Equal(0.5f, now.volume);
+        Assert.Equal(0.1f, now.volume, 5);
         Run(2.9f);
         Assert.False(later.isPlaying);
         Run(0.2f);

@@ -12,7 +12,7 @@ public class MenuTests : Scenes
     static string Active => SceneManager.GetActiveScene().name;
 
     [Theory]
-    [InlineData("Results", 0, 0, "NaN", 2)]
+    [InlineData("Results", 0, 0, "F", 2)]
     [InlineData("Results", 7, 13, "F", 2)]
     [InlineData("Results", 2, 3, "D", 2)]
     [InlineData("Results", 13, 7, "C", 2)]
@@ -70,9 +70,10 @@ public class MenuTests : Scenes
             numbered = LevelButton(3, "LevelSelect").GetComponent<Button>();
             plain = LevelButton(0, "Credits").GetComponent<Button>();
         });
+        Time.timeScale = 0f;
         plain.onClick.Invoke();
         Engine.Step(Frame);
-        Assert.Equal("Credits", Active);
+        Assert.Equal(("Credits", 1f), (Active, Time.timeScale));
         Assert.False(PlayerPrefs.HasKey("difficulty"));
 
         Open("Menu");
@@ -94,7 +95,6 @@ public class MenuTests : Scenes
     [Fact]
     public void ALevelButtonPreviewsItsSongOnTheScenesFirstAudioSource()
     {
-        PlayerPrefs.SetFloat("MusicVolume", 0.25f);
         var song = new AudioClip { length = 30f };
         AudioSource music = null;
         Button button = null;
@@ -106,7 +106,7 @@ public class MenuTests : Scenes
             button.gameObject.AddComponent<HoverSound>().clip = song;
         });
         Assert.False(music.isPlaying);
-        Assert.Equal(0.25f, music.volume);
+        Assert.Equal(1f, music.volume);
         Run(1f);
         button.onClick.Invoke();
         Assert.Same(song, music.clip);
@@ -130,23 +130,25 @@ public class MenuTests : Scenes
         Assert.False(players[2] == null);
         MusicPlayer.StopMusic();
         Assert.False(players[2].GetComponent<AudioSource>().isPlaying);
+        Open("GameScene1");
+        Assert.True(players[2] == null);
     }
 
     [Fact]
     public void MenuMusicSetsTheSavedVolumesAndFollowsMusicVolume()
     {
         PlayerPrefs.SetFloat("MasterVolume", -10f);
-        PlayerPrefs.SetFloat("MusicVolume", 0.5f);
+        PlayerPrefs.SetFloat("MusicVolume", -20f);
         var mixer = new AudioMixer();
         AudioSource source = null;
         Load("Menu", () => source = MenuMusic(mixer).GetComponent<AudioSource>());
         Assert.True(mixer.GetFloat("MasterVolume", out float master));
         Assert.True(mixer.GetFloat("MusicVolume", out float music));
-        Assert.Equal((-10f, 0.5f, 0.5f), (master, music, source.volume));
+        Assert.Equal((-10f, -20f, 0.1f), (master, music, source.volume));
         Assert.False(mixer.GetFloat("EffectsVolume", out _));
-        PlayerPrefs.SetFloat("MusicVolume", 0.8f);
+        PlayerPrefs.SetFloat("MusicVolume", 0f);
         Engine.Step(Frame);
-        Assert.Equal(0.8f, source.volume);
+        Assert.Equal(1f, source.volume);
 
         Run(1f);
         MusicPlayer.PlayMusic();

@@ -1,5 +1,4 @@
 // A stand-in for the Unity engine's audio: sources keep time and state, and no sound is made.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -53,10 +52,12 @@ namespace UnityEngine
             }
         }
 
+        // As in Unity, a clip that plays to its end stops and goes back to time 0.
         internal void Advance(float seconds)
         {
-            time = Math.Min(time + seconds, clip.length);
+            time += seconds;
             isPlaying = time < clip.length;
+            time = isPlaying ? time : 0f;
         }
     }
 }

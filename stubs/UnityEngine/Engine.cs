@@ -120,12 +120,13 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Empties objects, scenes, clock, time scale, input and PlayerPrefs.
+        /// Empties objects, scenes, sceneLoaded, clock, time scale, input and PlayerPrefs.
         /// </summary>
         public static void Reset()
         {
             objects.ToList().ForEach(Remove);
             scenes.Clear();
+            SceneManager.Unsubscribe();
             invocations.Clear();
             doomed.Clear();
             keys.Clear();

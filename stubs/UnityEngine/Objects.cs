@@ -95,9 +95,16 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        public GameObject gameObject { get; internal set; }
+        GameObject owner;
+
+        // As in Unity, a destroyed component's object can't be reached.
+        public GameObject gameObject
+        {
+            get => Destroyed ? throw new InvalidOperationException("The object has been destroyed.") : owner;
+            internal set => owner = value;
+        }
         public Transform transform => gameObject.transform;
-        internal override bool Destroyed => gameObject.destroyed;
+        internal override bool Destroyed => owner.destroyed;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         internal virtual void Wake() { }
@@ -127,6 +134,8 @@ namespace UnityEngine
         {
             Engine.invocations.Add(new Engine.Invocation { target = this, method = methodName, at = Time.time + time, rate = repeatRate });
         }
+
+        public bool IsInvoking(string methodName) => Engine.invocations.Any(c => c.target == this && c.method == methodName);
 
         public static void print(object message) => Console.WriteLine(message);
 

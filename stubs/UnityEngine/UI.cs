@@ -35,6 +35,7 @@ namespace UnityEngine.SceneManagement
         }
 
         internal static void Loaded(Scene scene) => sceneLoaded?.Invoke(scene, LoadSceneMode.Single);
+        internal static void Unsubscribe() => sceneLoaded = null;
     }
 }
 

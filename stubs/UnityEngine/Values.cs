@@ -55,6 +55,12 @@ namespace UnityEngine
         public static Color green => new Color(0f, 1f, 0f, 1f);
     }
 
+    public static class Mathf
+    {
+        public static float Pow(float f, float p) => System.MathF.Pow(f, p);
+        public static float Max(float a, float b) => System.Math.Max(a, b);
+    }
+
     public enum KeyCode
     {
         None, Return, Escape, Space,
