@@ -10,7 +10,7 @@ public class NoteReader : MonoBehaviour
     public float hitdistance = 1f;
     private GameManager gameManagerScript;
 
-    private SpriteRenderer SpriteRenderer1;
+    private SpriteRenderer noteRenderer;
     private Movement currentNote;
 
 
@@ -57,14 +57,13 @@ public class NoteReader : MonoBehaviour
                 return;
             }
 
-            SpriteRenderer1 = hit.transform.gameObject.GetComponent<SpriteRenderer>();
+            noteRenderer = hit.transform.gameObject.GetComponent<SpriteRenderer>();
             currentNote = hit.transform.gameObject.GetComponent<Movement>();
 
             // Within hitdistance is a hit; a note farther up still counts as a miss when pressed
             // early.
             if (hit.distance < hitdistance)
             {
-                SpriteRenderer1 = hit.transform.gameObject.GetComponent<SpriteRenderer>();
                 gameManagerScript.streak++;
                 gameManagerScript.totalHit++;
                 // Points grow with streak: at streak 3 a hit gives 1130 + 30 = 1160.
@@ -82,7 +81,7 @@ public class NoteReader : MonoBehaviour
                 PlayerPrefs.SetInt("currentStreak", gameManagerScript.streak);
                 PlayerPrefs.SetInt("missed", gameManagerScript.missed);
                 PlayerPrefs.SetInt("totalHit", gameManagerScript.totalHit);
-                SpriteRenderer1.color = Color.green;
+                noteRenderer.color = Color.green;
 
                 // Stopping the note keeps it in place while it shows green for 0.1 seconds.
                 currentNote.speed = 0f;
@@ -92,10 +91,9 @@ public class NoteReader : MonoBehaviour
 
             }
 
-            else if (hit)
+            else
             {
-                SpriteRenderer1 = hit.transform.gameObject.GetComponent<SpriteRenderer>();
-                SpriteRenderer1.color = Color.red;
+                noteRenderer.color = Color.red;
                 gameManagerScript.score -= 100;
                 gameManagerScript.streak = 0;
                 gameManagerScript.PenguinAnimator.SetBool("streak", false);
