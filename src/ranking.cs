@@ -15,7 +15,7 @@ public class ranking : MonoBehaviour
     void Start()
     {
         // With no hits and no misses the divisor is 1, so the accuracy is 0 and the rank F.
-        accuracy = PlayerPrefs.GetInt("totalHit", 0) / Mathf.Max(1f, (float)PlayerPrefs.GetInt("totalHit", 0) + (float)PlayerPrefs.GetInt("totalMiss", 0));
+        accuracy = PlayerPrefs.GetInt("totalHit", 0) / Mathf.Max(1f, PlayerPrefs.GetInt("totalHit", 0) + PlayerPrefs.GetInt("totalMiss", 0));
         rankText.text = accuracy.ToString();
         if (accuracy >= 0 && accuracy < 0.4)
         {
