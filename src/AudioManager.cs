@@ -14,7 +14,7 @@ public class AudioManager : MonoBehaviour
     {
         aSource.volume = Mathf.Pow(10f, PlayerPrefs.GetFloat("MusicVolume") / 20f);
         aSource.Pause();
-        if (playableSong == true)
+        if (playableSong)
         {
             // On playable songs the music waits 3 seconds, matching the 3-second countdown and the
             // GameManager start delay.

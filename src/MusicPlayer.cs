@@ -17,7 +17,7 @@ public class MusicPlayer : MonoBehaviour
         if(instance == null)
         {
             instance = this;
-            DontDestroyOnLoad(gameObject.transform.gameObject);
+            DontDestroyOnLoad(gameObject);
 
             instance.audioSource = GetComponent<AudioSource>();
         }
@@ -36,7 +36,7 @@ public class MusicPlayer : MonoBehaviour
         // Covers GameScene1 to GameScene8; the level song then comes from AudioManager.
         for(int i=1; i<9; i++)
         {
-            if (SceneManager.GetActiveScene().name == "GameScene" + i.ToString())
+            if (SceneManager.GetActiveScene().name == "GameScene" + i)
             {
                 // Unsubscribes first, so later loads don't call it on the destroyed object.
                 SceneManager.sceneLoaded -= OnSceneLoaded;
